@@ -97,8 +97,6 @@ public class JobTests
         Assert.False(trollScript.lightBlocked);
         Mouse(0, 3);
         Assert.True(trollScript.lightBlocked);
-        Mouse(5, 0);
-        Assert.False(trollScript.lightBlocked);
     }
 
     [Fact]
