@@ -59,7 +59,7 @@ namespace UnityEngine
         }
 
         internal static List<T> Live<T>() where T : Component =>
-            objects.ToList().SelectMany(o => o.components.OfType<T>()).ToList();
+            objects.SelectMany(o => o.components.OfType<T>()).ToList();
 
         // Runs the routine to its next yield and keeps it until its wait has passed.
         internal static void Run(IEnumerator routine)
@@ -104,7 +104,7 @@ namespace UnityEngine
         {
             if (!objects.Contains(script.gameObject)) return;
             script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                ?.Invoke(script, args.Length == 0 ? null : args);
+                ?.Invoke(script, args);
         }
     }
 }
