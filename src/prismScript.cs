@@ -19,7 +19,7 @@ public class prismScript : MonoBehaviour
     void OnTriggerEnter(Collider col)
     {
         //When hit by player flashlight
-        if (col.gameObject.name == "lightcone001" && bool.Equals(trollScript.lightBlocked, false))
+        if (col.gameObject.name == "lightcone001" && !trollScript.lightBlocked)
         {
             //Shine light
             gameObject.GetComponent<Light>().enabled = true;
@@ -31,7 +31,7 @@ public class prismScript : MonoBehaviour
     void OnTriggerStay(Collider col)
     {
         //When hit by player flashlight
-        if (col.gameObject.name == "lightcone001" && bool.Equals(trollScript.lightBlocked, false))
+        if (col.gameObject.name == "lightcone001" && !trollScript.lightBlocked)
         {
             // Keeps the flag set each physics step, since a wall exit or troll start may clear it.
             trollScript.prismActivated = true;
