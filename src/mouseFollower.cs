@@ -20,14 +20,14 @@ public class mouseFollower : MonoBehaviour
     void Update()
     {
         //Shoot out a raycast that ends on the plane
-        Ray mousePosition = Camera.main.ScreenPointToRay(Input.mousePosition);
+        Ray mouseRay = Camera.main.ScreenPointToRay(Input.mousePosition);
 
         RaycastHit hitPlane;
 
 
         // Only the given plane collider is tested, so other geometry can't block the ray; off the
         // plane the object keeps its last position.
-        if (plane.Raycast(mousePosition, out hitPlane, 99999.0f))
+        if (plane.Raycast(mouseRay, out hitPlane, 99999.0f))
         {
             //Position in worldspace that the mouse was on the plane
             planeHitPoint = hitPlane.point;
