@@ -92,10 +92,10 @@ public class trollScript : MonoBehaviour
         //When hit by player flashlight
         if (col.name == "lightcone001" && !lightBlocked)
         {
-            //Make monster "freeze"
-            playerNoticed = true;
             // Being lit also marks the player as noticed, so the troll chases once the freeze
             // ends.
+            playerNoticed = true;
+            //Make monster "freeze"
             agent.speed = 0;
             //Await .25 seconds before playing walk animation again                
             StartCoroutine(Stop(0.25f));
