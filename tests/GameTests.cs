@@ -8,11 +8,11 @@ using Xunit;
 // The scene and the scripts' flags are static, so the tests take turns.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
     readonly Level level;
 
-    public JobTests()
+    public GameTests()
     {
         Engine.Reset();
         trollScript.lightBlocked = true; // as at the program's start
